@@ -538,14 +538,11 @@ public class InGameGUI : MonoBehaviour
 			curActivePlayer++;
 		}
 				
-		// Points functionality
-		if(PlayerStats.ShowPlayerScores <= 0)
-		{
-			pointsTxtCompBlue.gameObject.SetActive(false);
-			pointsTxtCompGreen.gameObject.SetActive(false);
-			pointsTxtCompRed.gameObject.SetActive(false);
-			pointsTxtCompYellow.gameObject.SetActive(false);
-		}
+		// Points functionality: shown again when the option is turned back on
+		pointsTxtCompBlue.gameObject.SetActive(PlayerStats.ShowPlayerScores > 0);
+		pointsTxtCompGreen.gameObject.SetActive(PlayerStats.ShowPlayerScores > 0);
+		pointsTxtCompRed.gameObject.SetActive(PlayerStats.ShowPlayerScores > 0);
+		pointsTxtCompYellow.gameObject.SetActive(PlayerStats.ShowPlayerScores > 0);
 	}
 		
 	/// <summary>
@@ -624,7 +621,7 @@ public class InGameGUI : MonoBehaviour
 		}
 		
 		// Play Sound if no animation
-		if(GameManager.players[GameManager.playerTurn].controller == Player.PlayerController.Human)
+		if(GameManager.players[GameManager.playerTurn].controller == Player.ControllerType.human)
 		{
 			AudioManager.Instance.PlayAudioOneShot(SoundNextPlayer);
 		}
