@@ -170,6 +170,8 @@ public static class Scenes
 		Part(viewer, "TextAchievementName", dialog);
 		Part(viewer, "TextAchievementDescription", dialog);
 		Fill(viewer);
+		Add<Renderer>("PageCurrent", viewer.gameObject).material = viewer.MaterialLevelCurrent;
+		Add<Renderer>("PageNext", viewer.gameObject).material = viewer.MaterialLevelNext;
 		int[] seatStates = { 1, 0, 2, 2 };
 		for (int i = 0; i < kSeatColors.Length; i++)
 		{

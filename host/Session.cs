@@ -217,7 +217,7 @@ public class Session
 		BindingFlags flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 		foreach (MemberInfo member in component.GetType().GetMembers(flags).Where(m => m is FieldInfo || m is PropertyInfo))
 		{
-			if (member.DeclaringType == typeof(Object) || member.DeclaringType == typeof(Component) || member.DeclaringType == typeof(Behaviour) || member.DeclaringType == typeof(MonoBehaviour))
+			if ((member as FieldInfo)?.IsLiteral == true || member.DeclaringType == typeof(Object) || member.DeclaringType == typeof(Component) || member.DeclaringType == typeof(Behaviour) || member.DeclaringType == typeof(MonoBehaviour))
 			{
 				continue;
 			}

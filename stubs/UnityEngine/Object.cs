@@ -4,6 +4,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Host")]
@@ -265,7 +266,15 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			StartCoroutine(Engine.Delayed(time, () => Engine.FindMethod(GetType(), methodName).Invoke(this, null)));
+			MethodInfo method = Engine.FindMethod(GetType(), methodName);
+			if (time <= 0)
+			{
+				method.Invoke(this, null);
+			}
+			else
+			{
+				StartCoroutine(Engine.Delayed(time, () => method.Invoke(this, null)));
+			}
 		}
 	}
 
