@@ -129,12 +129,12 @@ public static class Scenes
 	{
 		MainMenuController controller = Add<MainMenuController>("MainCamera", null, 0, 0, -10);
 		controller.gameObject.AddComponent<Camera>();
-		Obj("CameraPlaces", null);
-		Part(controller, "CameraPosMainMenu", GameObject.Find("CameraPlaces"), 0, 0, -10);
-		Part(controller, "CameraPosGameSetup", GameObject.Find("CameraPlaces"), 0, -40, -10);
-		Part(controller, "CameraPosOptions", GameObject.Find("CameraPlaces"), 40, 0, -10);
-		Part(controller, "CameraPosAchievements", GameObject.Find("CameraPlaces"), -40, 0, -10);
-		Part(controller, "CameraPosLoading", GameObject.Find("CameraPlaces"), 0, 40, -10);
+		GameObject places = Obj("CameraPlaces", null);
+		Part(controller, "CameraPosMainMenu", places, 0, 0, -10);
+		Part(controller, "CameraPosGameSetup", places, 0, -40, -10);
+		Part(controller, "CameraPosOptions", places, 40, 0, -10);
+		Part(controller, "CameraPosAchievements", places, -40, 0, -10);
+		Part(controller, "CameraPosLoading", places, 0, 40, -10);
 		controller.OptionsMenu = Options(40);
 
 		mainMenuGUI menu = Add<mainMenuGUI>("MainMenuGUI", Obj("MenuContainer", null));

@@ -22,9 +22,8 @@ public class ScoresTests
 	public void AfterAGameTheTiedPlayersAndTheNewAchievementShowThenPlayAgainOrMenu()
 	{
 		Play play = Play.Game(new string[0]);
-		int first = 0;
 		play.Run("tap AlertPanel", "wait 3");
-		first = play.Turn;
+		int first = play.Turn;
 		play.Run("tap MenuButton", "tap ButtonEndGame", "wait 0.1");
 		string[] colors = { "Blue", "Green" };
 		Assert.Contains("PlayerParent" + colors[first] + " (-3.333, 3.5", play.Line("PlayerParent" + colors[first]));

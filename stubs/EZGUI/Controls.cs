@@ -92,7 +92,7 @@ public class UIButton : MonoBehaviour, IUIObject
 			Tapped();
 			if (scriptWithMethodToInvoke != null && methodToInvoke != "")
 			{
-				scriptWithMethodToInvoke.Invoke(methodToInvoke, 0);
+				Engine.FindMethod(scriptWithMethodToInvoke.GetType(), methodToInvoke).Invoke(scriptWithMethodToInvoke, null);
 			}
 		}
 	}

@@ -4,7 +4,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("Host")]
@@ -262,19 +261,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName)
 		{
 			return StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null));
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			MethodInfo method = Engine.FindMethod(GetType(), methodName);
-			if (time <= 0)
-			{
-				method.Invoke(this, null);
-			}
-			else
-			{
-				StartCoroutine(Engine.Delayed(time, () => method.Invoke(this, null)));
-			}
 		}
 	}
 
