@@ -282,7 +282,9 @@ public static class Scenes
 		Fill(tile);
 		tile.tileMesh.AddComponent<TileSprite>();
 		tile.tileMesh.AddComponent<Renderer>().material = tile.tileNormalMat;
-		Clips(tile.tileMesh, 1, "Tile_Float", "Tile_Sink", "Tile_Whale");
+		Animation clips = Clips(tile.tileMesh, 1, "Tile_Float", "Tile_Sink", "Tile_Whale");
+		clips["Tile_Sink"].clip.AddEvent(new AnimationEvent { time = 1, functionName = "AnimationDone" });
+		clips["Tile_Whale"].clip.AddEvent(new AnimationEvent { time = 1, functionName = "AnimationDone" });
 	}
 
 	/// <summary>A penguin as its prefab would be placed, standing on its tile, owned by player index PLAYER.</summary>

@@ -20,6 +20,7 @@ public class Session
 		Engine.BuildScene = Scenes.Build;
 		Engine.Reset(prefsFile, width, height);
 		Engine.LoadScene(scene);
+		Engine.RunInitializers();
 	}
 
 	/// <summary>True once the game has quit or the user typed quit.</summary>

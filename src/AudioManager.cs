@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Plays sounds on an object kept across scenes: one-shots on a shared source, loops each on a
-/// source of its own, addressed by id.
+/// Plays sounds: one-shots on a shared source kept across scenes, loops each on a source of its
+/// own, addressed by id, in the scene that starts it, so that leaving the scene ends the loop.
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
@@ -44,7 +44,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	public int PlayAudioLooping(AudioClip clip)
 	{
-		AudioSource source = gameObject.AddComponent<AudioSource>();
+		AudioSource source = new GameObject("AudioLoop").AddComponent<AudioSource>();
 		source.clip = clip;
 		source.loop = true;
 		source.Play();
@@ -64,7 +64,7 @@ public class AudioManager : MonoBehaviour
 		if (loopingSources.TryGetValue(id, out source))
 		{
 			source.Stop();
-			Destroy(source);
+			Destroy(source.gameObject);
 			loopingSources.Remove(id);
 		}
 	}

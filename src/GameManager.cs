@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
 			turnStartTime = Time.time;
 		}
 		
-		if (CurrentState == GameStates.Playing && PlayerStats.PlayerTurnLimit > 0)
+		if (CurrentState == GameStates.Playing && PlayerStats.PlayerTurnLimit > 0 && players != null)
 		{
 			float secondsLeft = PlayerStats.PlayerTurnLimit - (Time.time - turnStartTime);
 			InGameGUI.Instance.UpdatePlayerTurnTimer(Mathf.CeilToInt(secondsLeft));
@@ -65,10 +65,14 @@ public class GameManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Shows the scores and the player whose turn it is.
+	/// Shows the scores and the player whose turn it is; a scene with no players shows none.
 	/// </summary>
 	public void UpdateInGamePlayerGUI()
 	{
+		if (players == null)
+		{
+			return;
+		}
 		int red = 0;
 		int green = 0;
 		int blue = 0;

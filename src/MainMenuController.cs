@@ -29,14 +29,6 @@ public class MainMenuController : MonoBehaviour
 	public mainMenuGUI MenuGUI;
 	public OptionsGUI OptionsMenu;
 	
-	private void Awake()
-	{
-		if (PlayerStats.WasInitialized == false)
-		{
-			PlayerStats.Load();
-		}
-	}
-	
 	private void Start()
 	{
 		CurrentState = MenuStates.MainMenu;

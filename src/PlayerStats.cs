@@ -34,8 +34,9 @@ public static class PlayerStats
 	public static bool WasInitialized;
 	
 	/// <summary>
-	/// Reads everything from PlayerPrefs.
+	/// Reads everything from PlayerPrefs; run when the game starts, whichever scene it starts in.
 	/// </summary>
+	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
 	public static void Load()
 	{
 		TutorialPlayed = PlayerPrefs.GetInt(kKeyTutorialPlayed, 0);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The animations of a tile's mesh: the highlight pulse, sinking and the whale.
+/// The animations of a tile's mesh: the highlight pulse, sinking and the whale, after which the
+/// tile leaves the board.
 /// </summary>
 public class TileSprite : MonoBehaviour
 {
@@ -51,5 +52,13 @@ public class TileSprite : MonoBehaviour
 	public void StartAnimationWhale()
 	{
 		GetComponent<Animation>().Play(kAnimationNameWhale);
+	}
+	
+	/// <summary>
+	/// The sinking or whale animation ended (its clip's event): the tile is gone from the board.
+	/// </summary>
+	private void AnimationDone()
+	{
+		Destroy(transform.parent.gameObject);
 	}
 }

@@ -59,10 +59,18 @@ public class BoardTests
 		Assert.Equal("", play.Value("Tile_0_4/tileMesh", "playing"));
 		play.Run("wait 0.6");
 		Assert.Contains("Tile_Sink", play.Value("Tile_0_4/tileMesh", "playing"));
+		Assert.StartsWith("error: KeyNotFoundException", play.Line("Tile_0_2"));
 
 		play.Run("call Tile_0_0 HideTileWithPenguin");
 		Assert.Contains("Tile_Whale", play.Value("Tile_0_0/tileMesh", "playing"));
 		Assert.Equal("true", play.Value("Tile_0_0", "hasPenguin"));
+
+		// once the whale and its penguin are gone, a penguin stopping beside that place passes the turn
+		play.Run("penguin 1 3 1", "call Penguin1 RemovePenguin", "wait 2.3");
+		int turn = play.Turn;
+		play.Run("set Tile_1_3 hasPenguin false", "set Tile_1_1 hasPenguin true", "set Penguin2 onCol 1", "call Penguin2 MoveToTile Tile_1_1", "wait 2");
+		Assert.Equal("Idle", play.Value("Penguin2", "CurrentState"));
+		Assert.Equal(1 - turn, play.Turn);
 	}
 
 	[Fact]

@@ -45,7 +45,20 @@ public class GameTests
 		Assert.Contains("PenguinMeshForward (2, 0.4, 0) scale (-1, 1, 1)", play.Line("PenguinMeshForward"));
 		Assert.Equal("Idle", play.Value("Penguin1", "CurrentState"));
 		Assert.Equal(1 - turn, play.Turn);
-		Assert.Equal(2, play.Line("AudioManager").Split("AudioSource").Length);
+		Assert.DoesNotContain(play.Run("show"), line => line.StartsWith("AudioLoop"));
+	}
+
+	[Fact]
+	public void OnItsOwnTheGameOpensWithNoPlayersNoTurnsAndNoClock()
+	{
+		Play play = new Play("Game", 1024, 768, null, "PlayerTurnLimit=30");
+		play.Run("wait 2");
+		Assert.Contains("PlayerGUIBlue inactive", play.Line("PlayerGUIBlue"));
+		Assert.Equal("\"Penguin Setup\"", play.Value("AlertTitle", "Text"));
+		play.Run("tap AlertPanel", "wait 1");
+		Assert.DoesNotContain("inactive", play.Line("AlertPlay"));
+		Assert.Equal("\"30\"", play.Value("PlayerTimeLimit/Text", "Text"));
+		Assert.DoesNotContain(play.Lines, line => line.StartsWith("error:"));
 	}
 
 	[Fact]

@@ -73,6 +73,14 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void HelpOnItsOwnKeepsTheSavedStatsWhenItSaves()
+	{
+		Play play = new Play("HelpMenu", 1024, 768, null, "TutorialPlayed=0", "ShowPlayerScores=1", "PlayerTurnLimit=30", "GameSetupLevelIndex=3", "AchievementsEarned=14");
+		play.Run("wait 0.1", "tap ButtonMenu");
+		Assert.Equal("TutorialPlayed=1\nShowPlayerScores=1\nPlayerTurnLimit=30\nGameSetupLevelIndex=3\nAchievementsEarned=14\n", play.SavedPrefs);
+	}
+
+	[Fact]
 	public void OptionsAndAchievementsMoveTheCameraAndEscapeComesBackSavingTheOptions()
 	{
 		Play play = new Play();

@@ -23,12 +23,12 @@ public class Play
 		{
 			File.WriteAllLines(PrefsFile, prefs);
 		}
-		session = new Session(Lines.Add, scene, width, height, PrefsFile);
 		// the game's statics outlive a scene: start them as a new run of the program would
-		PlayerStats.Load();
+		PlayerStats.TutorialPlayed = PlayerStats.ShowPlayerScores = PlayerStats.PlayerTurnLimit = PlayerStats.GameSetupLevelIndex = PlayerStats.AchievementsEarned = 0;
 		PlayerStats.WasInitialized = false;
 		GameManager.players = null;
 		GameManager.startingPlayerIndex = 0;
+		session = new Session(Lines.Add, scene, width, height, PrefsFile);
 	}
 
 	public bool Quit

@@ -5,7 +5,7 @@ public class ScoresTests
 	[Fact]
 	public void OnItsOwnTheMadeUpPlayersCountUpAndRedWins()
 	{
-		Play play = new Play("Scores");
+		Play play = new Play("Scores", 1024, 768, null, "AchievementsEarned=8");
 		play.Run("wait 1.5");
 		Assert.Equal("\"15\"", play.Value("LabelPlayerPointsGreen", "Text"));
 		play.Run("wait 1");
@@ -16,6 +16,7 @@ public class ScoresTests
 		Assert.Contains("WinnerFlairParent (3.333, 0.5, 0) scale (1, 1, 1)", play.Line("WinnerFlairParent"));
 		Assert.Contains("scale (1.2, 1.2, 1)", play.Line("ImagePlayerCardRed"));
 		Assert.Contains("audio: SoundWinnerReveal", play.Lines);
+		Assert.Contains("AchievementsEarned=10", play.SavedPrefs);
 	}
 
 	[Fact]
@@ -43,6 +44,9 @@ public class ScoresTests
 		Assert.Contains("scene: Game", play.Run("tap ButtonPlayAgain", "wait 0.1"));
 		play.Run("wait 0.1");
 		Assert.Equal(GameManager.startingPlayerIndex, play.Turn);
-		Assert.Contains("scene: MainMenu", play.Run("tap AlertPanel", "wait 3", "tap MenuButton", "tap ButtonEndGame", "wait 0.1", "tap ButtonMenu", "wait 0.1"));
+		// leaving while the scores count ends the counting loop
+		Assert.Contains("audio: SoundScoresCounting", play.Run("tap AlertPanel", "wait 3", "tap MenuButton", "tap ButtonEndGame", "wait 1.2"));
+		Assert.Contains("scene: MainMenu", play.Run("tap ButtonMenu", "wait 0.1"));
+		Assert.DoesNotContain(play.Run("show"), line => line.Contains("isPlaying=true loop=true"));
 	}
 }

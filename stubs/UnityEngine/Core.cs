@@ -67,6 +67,20 @@ namespace UnityEngine
 		}
 	}
 
+	public enum RuntimeInitializeLoadType
+	{
+		BeforeSceneLoad
+	}
+
+	/// <summary>Marks a static method that the engine runs once when the game starts.</summary>
+	[System.AttributeUsage(System.AttributeTargets.Method)]
+	public class RuntimeInitializeOnLoadMethodAttribute : System.Attribute
+	{
+		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType)
+		{
+		}
+	}
+
 	/// <summary>Kept in a plain text file, one key=value a line, read on first use.</summary>
 	public static class PlayerPrefs
 	{
