@@ -281,7 +281,8 @@ public class InGameGUI : MonoBehaviour
 			}
 			case AlertState.Showing:
 			{
-				// ignore we're already animating
+				// the show animation was stopped above, so it starts again from zero scale
+				AlertPanelStartShowAnimation();
 				break;
 			}
 			// A hide in progress is replaced by a fresh show from zero scale. Its completion

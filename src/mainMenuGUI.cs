@@ -195,6 +195,7 @@ public class mainMenuGUI : MonoBehaviour
 	public void MenuWillBecomeVisible () {
 		
 		willNeedToTransition = true;
+		numFramesOk = 0;
 		
 		// set the menu items to start positions
 		ButtonPlayNow.transform.localPosition = new Vector3(-50, -0.5f, -3);

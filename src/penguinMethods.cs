@@ -77,7 +77,11 @@ public class penguinMethods : MonoBehaviour
 
 	private bool angry = false;
 	
-	private PenguinStates currentState;
+	/// <summary>
+	/// NumStates until Start, so the first Idle runs its transition and an unplaced penguin is not
+	/// taken for an idle one.
+	/// </summary>
+	private PenguinStates currentState = PenguinStates.NumStates;
 	public PenguinStates CurrentState {
 		get {
 			return currentState;
@@ -347,6 +351,11 @@ public class penguinMethods : MonoBehaviour
 				activeMesh.GetComponent<Animation>().PlayQueued(kAnimationNameSelectIdle);
 				break;
 			case PenguinStates.Dying:
+				if (movementSoundLoopID >= 0) {
+					AudioManager.Instance.StopAudioLooping(movementSoundLoopID);
+					movementSoundLoopID = -1;
+				}
+				
 				activeMesh.GetComponent<Animation>().Play(kAnimationNameIdle);
 				break;
 		}

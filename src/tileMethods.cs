@@ -131,7 +131,7 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		// Unlike the other hide methods, this one keeps the tile occupied while the whale
 		// animation plays.
 		hasPenguin = true;
-		tileSpriteObject.StartAnimationWhale();
+		ChangeState(TileStates.Dying_Whale);
 	}
 	
 	private void ChangeState(TileStates newState)
@@ -144,6 +144,13 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 				tileSpriteObject.StopHighlightAnimation();
 			
 			tileSpriteObject.StartSinkAnimation();
+			break;
+		case TileStates.Dying_Whale:
+			
+			if (currentState == TileStates.Highlighted)
+				tileSpriteObject.StopHighlightAnimation();
+			
+			tileSpriteObject.StartAnimationWhale();
 			break;
 		case TileStates.Normal:
 			
@@ -328,11 +335,10 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		new System.Comparison<tileMethods>(
 	(tileMethods tile1, tileMethods tile2) => 
 	{
-		// With zero free exits this divides by zero, and schoolValue times infinity makes the
-		// result infinite or NaN. Example: 2 fish, threat 1, school 6, 3 exits gives 10 + 1 + 2 =
-		// 13.
-		float val = tile1.numberOfFish * 5 + tile1.threatValue + tile1.schoolValue * (1.0f/(float)tile1.numberOfPathsOut);
-		float val2 = tile2.numberOfFish * 5 + tile2.threatValue + tile2.schoolValue * (1.0f/(float)tile2.numberOfPathsOut);
+		// A tile with no free exits reaches no fish, so its school term is zero. Example: 2 fish,
+		// threat 1, school 6, 3 exits gives 10 + 1 + 2 = 13.
+		float val = tile1.numberOfFish * 5 + tile1.threatValue + tile1.schoolValue * (1.0f/(float)Mathf.Max(tile1.numberOfPathsOut, 1));
+		float val2 = tile2.numberOfFish * 5 + tile2.threatValue + tile2.schoolValue * (1.0f/(float)Mathf.Max(tile2.numberOfPathsOut, 1));
 		
 		return val.CompareTo(val2);
 	});

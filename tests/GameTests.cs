@@ -17,7 +17,8 @@ public class GameTests
 		Assert.Equal("\"Penguin Setup\"", play.Value("AlertTitle", "Text"));
 		Assert.Contains("place each penguin", play.Value("AlertText", "Text"));
 
-		play.Run("wait 2");
+		// a second alert during the show starts the show again, which still ends visible
+		play.Run("call GUIParent DisplaySetupAlert", "wait 2");
 		Assert.Contains("scale (1.1, 1.1, 1)", play.Line("PlayerGUI" + kColors[turn]));
 		Assert.Contains("scale (1, 1, 1)", play.Line("AlertPanel"));
 		play.Run("wait 4.2");
