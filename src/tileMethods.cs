@@ -215,8 +215,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -225,8 +225,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		obj = HelperMethods.GetTileForPos(row+1, col-1);
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -235,8 +235,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		obj = HelperMethods.GetTileForPos(row+1, col+1);
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -245,8 +245,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		obj = HelperMethods.GetTileForPos(row, col+2);
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -255,8 +255,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		obj = HelperMethods.GetTileForPos(row-1, col+1);
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -265,8 +265,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		obj = HelperMethods.GetTileForPos(row-1, col-1);
 		if (obj != null)
 		{
-			tileMethods tempMethod = obj.GetComponent<tileMethods>();
-			if (!tempMethod.isToBeDestroyed && !tempMethod.hasPenguin)
+			tileMethods neighborTile = obj.GetComponent<tileMethods>();
+			if (!neighborTile.isToBeDestroyed && !neighborTile.hasPenguin)
 			{
 				++counter;
 			}
@@ -284,10 +284,10 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 		GameObject obj = null;
 	
 		// Sums the fish on every tile legally reachable from here.
-		foreach (int[] shePoints in legalMoves)
+		foreach (int[] legalMove in legalMoves)
 		{
-			obj = HelperMethods.GetTileForPos(shePoints[0], shePoints[1]);
-			counter += (float) obj.GetComponent<tileMethods>().numberOfFish;
+			obj = HelperMethods.GetTileForPos(legalMove[0], legalMove[1]);
+			counter += obj.GetComponent<tileMethods>().numberOfFish;
 		}
 		
 		return counter;
@@ -337,8 +337,8 @@ public class tileMethods : MonoBehaviour,System.IComparable<tileMethods>
 	{
 		// A tile with no free exits reaches no fish, so its school term is zero. Example: 2 fish,
 		// threat 1, school 6, 3 exits gives 10 + 1 + 2 = 13.
-		float val = tile1.numberOfFish * 5 + tile1.threatValue + tile1.schoolValue * (1.0f/(float)Mathf.Max(tile1.numberOfPathsOut, 1));
-		float val2 = tile2.numberOfFish * 5 + tile2.threatValue + tile2.schoolValue * (1.0f/(float)Mathf.Max(tile2.numberOfPathsOut, 1));
+		float val = tile1.numberOfFish * 5 + tile1.threatValue + tile1.schoolValue * (1.0f/Mathf.Max(tile1.numberOfPathsOut, 1));
+		float val2 = tile2.numberOfFish * 5 + tile2.threatValue + tile2.schoolValue * (1.0f/Mathf.Max(tile2.numberOfPathsOut, 1));
 		
 		return val.CompareTo(val2);
 	});
