@@ -291,7 +291,7 @@ public class scoresGUI : MonoBehaviour
 			AudioManager.Instance.PlayAudioOneShot(SoundWinnerReveal);
 			
 			// Glow
-			WinnerFlairParent.transform.position = new Vector3(labelObj.transform.position.x, labelObj.transform.position.y, labelObj.transform.position.z);
+			WinnerFlairParent.transform.position = labelObj.transform.position;
 			
 			// Animations
 			AnimateScale.Do(	WinnerFlairParent, 
@@ -430,7 +430,7 @@ public class scoresGUI : MonoBehaviour
 			finalScoreRed = 41;
 			finalScoreYellow = 40;
 			
-			List<Player> players = new List<Player>();
+			List<Player> testPlayers = new List<Player>();
 			for (int i = 0; i < 4; i++)
 			{
 				Player player = new Player();
@@ -455,15 +455,15 @@ public class scoresGUI : MonoBehaviour
 					player.controller = Player.ControllerType.human;
 				else
 					player.controller = Player.ControllerType.computer;
-				players.Add(player);
+				testPlayers.Add(player);
 			}
-			GameManager.players = players.ToArray();
+			GameManager.players = testPlayers.ToArray();
 			
 			// Determine who is rendered
 			int numPlayers = GameManager.players.Length;
 			int startingPlayerIndex = GameManager.startingPlayerIndex;
 			
-			Player[] players2 = GameManager.players;
+			Player[] players = GameManager.players;
 			GameObject[] parents = new GameObject[numPlayers];
 			GameObject[] pengMeshes = new GameObject[numPlayers];
 			GameObject[] aiImages = new GameObject[numPlayers];
@@ -474,7 +474,7 @@ public class scoresGUI : MonoBehaviour
 				if (startingPlayerIndex >= numPlayers)
 					startingPlayerIndex = 0;
 				
-				switch (players2[startingPlayerIndex].color)
+				switch (players[startingPlayerIndex].color)
 				{
 				case Player.PlayerColor.Blue:
 					parents[playerNum] = PlayerParentBlue;
@@ -504,7 +504,7 @@ public class scoresGUI : MonoBehaviour
 				parents[playerNum].SetActive(true);
 				
 				// Computer players show the AI image in place of the penguin mesh.
-				if (players2[startingPlayerIndex].controller == Player.ControllerType.computer)
+				if (players[startingPlayerIndex].controller == Player.ControllerType.computer)
 				{
 					pengMeshes[playerNum].SetActive(false);
 					aiImages[playerNum].SetActive(true);
