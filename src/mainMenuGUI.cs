@@ -112,12 +112,11 @@ public class mainMenuGUI : MonoBehaviour
 		rightLocationOnScreen.x = rightLocationOnScreen.x + 2;
 		RightIceberg.transform.position = rightLocationOnScreen;
 		
-		// Despite the name, this is the bottom-right pixel, inset by kCornerPixelBuffer on each
-		// axis.
-		Vector3 screenPosBottomLeft = new Vector3(Camera.main.pixelWidth - kCornerPixelBuffer, kCornerPixelBuffer, ButtonHelp.transform.position.z - Camera.main.transform.position.z);
+		// The bottom-right pixel, inset by kCornerPixelBuffer on each axis.
+		Vector3 screenPosBottomRight = new Vector3(Camera.main.pixelWidth - kCornerPixelBuffer, kCornerPixelBuffer, ButtonHelp.transform.position.z - Camera.main.transform.position.z);
 		
 		// find the pixel on the screen 10 in from the bottom right
-		bottomRight = Camera.main.ScreenToWorldPoint(screenPosBottomLeft);
+		bottomRight = Camera.main.ScreenToWorldPoint(screenPosBottomRight);
 		
 		// we want to convert this into the container scene's local space. otherwise we will not be able to move menu elements relative to the game camera
 		bottomRight = this.transform.parent.InverseTransformPoint(bottomRight);
