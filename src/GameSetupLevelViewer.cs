@@ -259,15 +259,7 @@ public class GameSetupLevelViewer : MonoBehaviour
 	{
 		LevelLockedDialogObject.SetActive(true);
 		
-		Level l = null;
-		if (nextIndex != curIndex)
-		{
-			l = allLevels[nextIndex];	
-		}
-		else
-		{
-			l = allLevels[nextIndex];
-		}
+		Level l = allLevels[nextIndex];
 		
 		// Level 0 has no unlock entry, and the mapping below would step one before ugcLevel1.
 		if (l.gameLevelIndex <= 0)
