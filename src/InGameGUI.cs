@@ -722,7 +722,7 @@ public class InGameGUI : MonoBehaviour
 			this.alertPanelVisibleScale,
 			EZAnimation.elasticOut, 
 			1.0f, 0.0f, null, 
-			new EZAnimation.CompletionDelegate(this.AnimationDelegateShowAnimationComplete));
+			this.AnimationDelegateShowAnimationComplete);
 	}
 			
 	private void AlertPanelStartHideAnimation()
@@ -734,7 +734,7 @@ public class InGameGUI : MonoBehaviour
 			this.alertPanelHideScale,
 			EZAnimation.cubicOut, 
 			0.5f, 0.0f, null, 
-			new EZAnimation.CompletionDelegate(this.AnimationDelegateHideAnimationComplete));	
+			this.AnimationDelegateHideAnimationComplete);	
 	}
 			
 	/// <summary>
