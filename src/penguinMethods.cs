@@ -314,12 +314,12 @@ public class penguinMethods : MonoBehaviour
 					
 					// The facing scale is carried from the movement mesh onto the forward mesh, so
 					// the idle penguin keeps the direction it walked.
-					Vector3 temp = activeMesh.transform.localScale;
+					Vector3 facingScale = activeMesh.transform.localScale;
 					activeMesh.GetComponent<Animation>().Stop();
 					activeMesh.SetActive(false);
 					activeMesh = PenguinMeshForward;
 					activeMesh.SetActive(true);
-					activeMesh.transform.localScale = temp;
+					activeMesh.transform.localScale = facingScale;
 				}
 				
 				if (handleAngry()) {
